@@ -34,9 +34,9 @@ public class Launcher : MonoBehaviour
         }
 
         tryingGrab = Input.GetButton("Grab");
-        foreach (Grabber arm in arms)
+        if (tryingGrab)
         {
-            if (tryingGrab)
+            foreach (Grabber arm in arms)
             {
                 arm.StartCoroutine("TryGrab");
             }

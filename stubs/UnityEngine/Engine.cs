@@ -132,7 +132,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void SendAll(GameObject g, string message, params object[] args)
+        private static void SendAll(GameObject g, string message, params object[] args)
         {
             foreach (Component c in g.components.ToList()) Send(c, message, args);
         }
