@@ -40,7 +40,7 @@ public class DialogueTeller : MonoBehaviour
     /// typeSpeed is the normal delay per character and tempTypeSpeed the delay in use; Continue
     /// cuts tempTypeSpeed to a fifth so the current sentence finishes faster.
     /// </summary>
-    private float typeSpeed = 0.02f, tempTypeSpeed = 1f;
+    private float typeSpeed = 0.02f, tempTypeSpeed = 0.02f;
     private bool waiting;
     [SerializeField]
     private float waitTime = 2;

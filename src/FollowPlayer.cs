@@ -53,7 +53,7 @@ public class FollowPlayer : MonoBehaviour
                 // exact float comparison relies on MoveTowards landing exactly on the target.
                 if(transform.position.x != targetPos.x)
                 {
-                    transform.position = Vector3.MoveTowards(transform.position, new Vector2(targetPos.x, transform.position.y), speed * Time.deltaTime);
+                    transform.position = Vector3.MoveTowards(transform.position, new Vector3(targetPos.x, transform.position.y, transform.position.z), speed * Time.deltaTime);
                 }
                 else
                 {

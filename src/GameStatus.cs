@@ -64,11 +64,11 @@ public class GameStatus : MonoBehaviour
     private bool loadOnStart;
     void Start()
     {
-        // A second GameStatus in a loaded scene destroys itself, but Start carries on, so the work
-        // below still runs once on the copy being destroyed.
-        SetUpSingleton();
+        // A second GameStatus in a loaded scene destroys itself and loads no save, but Start carries
+        // on, so the rest below still runs once on the copy being destroyed.
+        bool kept = SetUpSingleton();
 
-        if (loadOnStart)
+        if (loadOnStart && kept)
         {
             GameData data = SaveSystem.LoadData(this);
             if (data != null)
@@ -195,15 +195,17 @@ public class GameStatus : MonoBehaviour
         }
     }
 
-    void SetUpSingleton()
+    bool SetUpSingleton()
     {
         if (FindObjectsOfType(GetType()).Length > 1)
         {
             Destroy(gameObject);
+            return false;
         }
         else
         {
             DontDestroyOnLoad(gameObject);
+            return true;
         }
     }
 

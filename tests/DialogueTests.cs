@@ -41,8 +41,11 @@ public class DialogueTests : SceneTest
         Animator door = scene.door.GetComponent<Animator>();
         Engine.Set(scene.inventory, "items", new List<int> { 3 });
         Engine.Set(scene.teller, "lookingForItem", true);
+        scene.teller.gameObject.SetActive(false);
+        Engine.Step();
+        scene.teller.gameObject.SetActive(true);
         TalkToTeller();
-        Engine.Run(1.5f);
+        Engine.Run(0.5f);
         Assert.Equal(("You found the key!", "Door_Open"), (scene.text.text, door.playing));
         Engine.Run(1);
         Assert.False(scene.canvas.activeSelf);

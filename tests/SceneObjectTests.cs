@@ -17,6 +17,7 @@ public class SceneObjectTests : SceneTest
         scene.player.transform.position = new Vector3(3, 4, 0);
         scene.cam.SetTarget(new Vector3(1, 5, -10), true, false);
         Until(() => cam.position.x == 1);
+        Assert.Equal(-10, cam.position.z);
         float y = cam.position.y;
         Engine.Step();
         Assert.Equal(y + 0.75f * (4 - y), cam.position.y, 0.001f);
