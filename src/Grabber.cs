@@ -257,7 +257,6 @@ public class Grabber : MonoBehaviour
         grabFixedJoint.connectedBody = null;
         grabFixedJoint.connectedAnchor = new Vector2(0, 0);
         grabbing = false;
-        grabbing = false;
     }
 
     void OnCollisionEnter2D(Collision2D collision)
