@@ -267,8 +267,7 @@ public class Grabber : MonoBehaviour
             {
                 // Volume scales with impact speed; for example, 15 gives 0.5. Hits at 5 or less,
                 // and all hits while walking, play nothing.
-                float velocity = collision.relativeVelocity.magnitude / 30;
-                PlayStepAudio(velocity);
+                PlayStepAudio(collision.relativeVelocity.magnitude / 30);
             }
         }
     }
